@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Forwards any click on this background to the intro script, which looks up IntroAtt by name at
+/// runtime.
+/// </summary>
+public class EventPointBGIntro : MonoBehaviour, IPointerClickHandler
+{
+	public Intro introScript;
+	public void OnPointerClick (PointerEventData eventData)
+	{
+		introScript.SendMessage ("IntroAtt");
+	}
+
+}
