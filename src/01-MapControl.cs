@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.SceneManagement;
 using UnityEngine.EventSystems;
-using Data;
+using static Data;
 
 /// <summary>
 /// Swipe state: none waits for a press, selected follows a drag, and up means this press has
@@ -112,6 +112,7 @@ public class MapControl : MonoBehaviour
 		// curMap is 1-based, while curIndexMap is 0-based.
 		curIndexMap = LoadData.Ins.dataMap.curMap - 1;
 		gridMap.transform.localPosition = new Vector3 (-offset * curIndexMap + posXStart, gridMap.transform.localPosition.y);
+		gridDot.transform.GetChild (0).GetComponent<Image> ().sprite = spriteDots [0];
 		gridDot.transform.GetChild (curIndexMap).GetComponent<Image> ().sprite = spriteDots [1];
 		if (curIndexMap == gridMap.transform.childCount - 1) {
 			btnNext.SetActive (false);

@@ -109,8 +109,8 @@ public class Fish : MonoBehaviour
 				LineTension ();
 				timerFlee += Time.deltaTime;
 				// The fish fights for 3 seconds, then rests until the timer reaches 5, when the
-				// cycle starts again.
-				if (timerFlee < 3) {
+				// cycle starts again; once the line has broken it fights no more.
+				if (timerFlee < 3 && isHooked) {
 					isFighting = true;
 					SoundManager.Instance.PlayClipLoop (TypeClip.fishingFight);
 					hookControl.splash.SetActive (true);

@@ -323,6 +323,12 @@ public class Data : MonoBehaviour
     {
         if (!System.IO.File.Exists(Application.persistentDataPath + "/DataMission.json"))
         {
+            CreateDataFish();
+            CreateDataStorage();
+            CreateDataCoin();
+            CreateDataUpgrade();
+            CreateDataMap();
+            CreateDataMission();
         }
     }
 

@@ -1,10 +1,3 @@
-public enum StateTouchMap
-{
-    none,
-    selected,
-    up
-}
-
 public enum StateGame
 {
     none,
