@@ -33,13 +33,13 @@ public class Host
 		if (words.Length == 0) {
 			return "";
 		}
-		string error = words [0] == "wait" ? null : play != null ? Play (words) : Menu (words);
-		if (error != null) {
-			return error;
-		}
 		if (words [0] == "wait") {
 			EngineLoop.Run (float.Parse (words [1]));
 		} else {
+			string error = play != null ? Play (words) : Menu (words);
+			if (error != null) {
+				return error;
+			}
 			EngineLoop.Frame ();
 		}
 		string status = Status ();
@@ -127,8 +127,11 @@ public class Host
 			return null;
 		case "bite":
 			Fish fish = play.fish.Find (f => f.id == int.Parse (w [1]));
-			if (fish == null || !play.hook.bodyHook.GetComponent<Collider2D> ().enabled) {
-				return fish == null ? "no fish " + w [1] : "the hook's collider is off";
+			if (fish == null) {
+				return "no fish " + w [1];
+			}
+			if (!play.hook.bodyHook.GetComponent<Collider2D> ().enabled) {
+				return "the hook's collider is off";
 			}
 			play.hook.SendMessage ("OnTriggerEnter2D", fish.GetComponent<Collider2D> ());
 			return null;
