@@ -474,6 +474,7 @@ public class Fish : MonoBehaviour
 					Release ();
 					hookControl.BreakLine ();
 					smoothTension = 0;
+					surgeCount = 0;
 				}
 			}
 		} else {
@@ -497,6 +498,7 @@ public class Fish : MonoBehaviour
 		isFlee = false;
 		isFighting = false;
 		smoothTension = 0;
+		surgeCount = 0;
 
 	}
 }

@@ -55,6 +55,14 @@ public class PlayTests
 		Assert.False (hook.sliderForce.activeSelf || hook.splash.activeSelf);
 		Assert.Equal (HookState.none, hook.hookState);
 		Assert.True (host.play.intro.broken.activeSelf);
+		host.Do ("release");
+		host.Do ("throw");
+		host.Do ("bite 1");
+		host.Do ("hold");
+		host.Do ("wait 0.7");
+		Assert.True (fish.isHooked && hook.sliderForce.transform.GetChild (0).GetComponent<_2dxFX_Clipping> ()._ClipRight == 1);
+		host.Do ("wait 1");
+		Assert.False (fish.isHooked);
 	}
 
 	[Fact]
