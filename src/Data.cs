@@ -308,10 +308,10 @@ public class Data : MonoBehaviour
         public List<QuestObject> questsBreakLine;
         public List<QuestObject> questsBreakNumber;
 
-        public DataQuest(List<QuestObject> quests, List<QuestObject> questsStar, List<QuestObject> questsBreakLine,
+        public DataQuest(List<QuestObject> questsFish, List<QuestObject> questsStar, List<QuestObject> questsBreakLine,
                          List<QuestObject> questsBreakNumber)
         {
-            this.questsFish       = quests;
+            this.questsFish       = questsFish;
             this.questsStar       = questsStar;
             this.questsBreakLine  = questsBreakLine;
             this.questsBreakNumber = questsBreakNumber;
@@ -338,41 +338,39 @@ public class Data : MonoBehaviour
     /// </summary>
     public void CreateDataQuest()
     {
-        List<QuestObject> quests = new List<QuestObject>();
+        List<QuestObject> questsStar = new List<QuestObject>();
         for (int i = 0; i < 10; i++)
         {
             // This is the (id, star, money, ...) overload, so each entry's name becomes "Earn
             // 10Stars", with no space before "Stars".
-            quests.Add(new QuestObject(i, 10, 5, false, false, false));
+            questsStar.Add(new QuestObject(i, 10, 5, false, false, false));
         }
 
-        List<QuestObject> questsStar = new List<QuestObject>();
+        List<QuestObject> questsBreakNumber = new List<QuestObject>();
         for (int i = 0; i < 10; i++)
         {
             // Seven arguments of types (int, int, int, int, bool, bool, bool) choose the
             // break-count overload: coin 10, money 200, max 0.
-            questsStar.Add(new QuestObject(i, 10, 200, 0, false, false, false));
+            questsBreakNumber.Add(new QuestObject(i, 10, 200, 0, false, false, false));
         }
 
-        List<QuestObject> questsBreakLine = new List<QuestObject>();
+        List<QuestObject> questsFish = new List<QuestObject>();
         for (int i = 0; i < 30; i++)
         {
             // The quest loops read LoadData.Ins.inputQuest[0..29], so that list needs at least 30
             // entries, and each entry's fish needs a Fish component, or this throws before
             // anything is saved.
-            questsBreakLine.Add(new QuestObject(i,LoadData.Ins.inputQuest[i].fish.GetComponent<Fish>().nameFish, 200,0,0,10,false,false,false));
+            questsFish.Add(new QuestObject(i,LoadData.Ins.inputQuest[i].fish.GetComponent<Fish>().nameFish, 200,0,0,10,false,false,false));
         }
 
-        List<QuestObject> questsNumber = new List<QuestObject>();
+        List<QuestObject> questsBreakLine = new List<QuestObject>();
         for (int i = 0; i < 30; i++)
         {
             // Seven arguments with a string second choose the "Break your line while reeling a"
             // overload, which leaves cur and max at 0.
-            questsNumber.Add(new QuestObject(i, LoadData.Ins.inputQuest[i].fish.GetComponent<Fish>().nameFish, 200,0,false,false,false));
+            questsBreakLine.Add(new QuestObject(i, LoadData.Ins.inputQuest[i].fish.GetComponent<Fish>().nameFish, 200,0,false,false,false));
         }
-        // Each list goes to the constructor parameter at its position, whatever the local variable
-        // is called. Read DataQuest's parameter names before reordering these arguments.
-        DataQuest dataQuest = new DataQuest(questsBreakLine, quests,questsNumber, questsStar);
+        DataQuest dataQuest = new DataQuest(questsFish, questsStar, questsBreakLine, questsBreakNumber);
         // The quest data is written to "DataArchi.json", a name that differs from the type name.
         // Any loader must use this same file name.
         Ultis.SaveData<DataQuest>("DataArchi.json", dataQuest);
