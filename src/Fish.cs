@@ -440,7 +440,7 @@ public class Fish : MonoBehaviour
 	{
 		// Tension grows with defend divided by total attack; defend 5 against attack 10 gives 0.5,
 		// doubled to 1.0 while fighting and pulling.
-		float distance_amount = (((float)defend) / ((float)LoadData.Ins.totalAtt));
+		float distance_amount = defend / LoadData.Ins.totalAtt;
 		float normal_amount = 0.2f;
 		bool isPulling = hookControl.isPull;
 		bool isPullFull = hookControl.DistanceHook () >= LoadData.Ins.totalLine - 0.3f;

@@ -92,7 +92,7 @@ public class MapControl : MonoBehaviour
 		// One dot fewer than the map count; the rest are assumed to exist in the prefab already,
 		// since the code indexes dots up to childCount - 1.
 		for (int i = 0; i < gridMap.transform.childCount - 1; i++) {
-			GameObject _dot = Instantiate (dot, gridDot.transform);
+			Instantiate (dot, gridDot.transform);
 		}
 	}
 
